@@ -1,0 +1,13 @@
+namespace cg
+{
+	/// <summary>
+	/// Has no members.
+	/// </summary>
+	public class Test
+	{
+		public Test ()
+		{
+
+		}
+	}
+}
