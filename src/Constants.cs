@@ -5,11 +5,14 @@ namespace cg
   /// <summary>
   /// Marker types used only as Vectord type arguments to pick a dimension.
   /// </summary>
-  public class Dimension2D : IDimension
+  public interface IDimension { }
+  public class _2D : IDimension { }
+  public class _3D : IDimension { }
+  public class Dimension2D : _2D
   {
     public Dimension2D() { }
   }
-  public class Dimension3D : IDimension
+  public class Dimension3D : _3D
   {
     public Dimension3D() { }
   }

@@ -3,6 +3,14 @@ using System.Collections.Generic;
 
 namespace cg
 {
+	/** This class manages functions that implement 
+	 * Draw and DrawGL. It provides a Notify() 
+	 * meta-function, which calls Draw and DrawGL, 
+	 * in a specific order, and in a series of for loops,
+	 * so _every_ Draw and DrawGL method should get
+	 * called at least once.
+	 * IMPLEMENTED LISTENERS MUST NOT INVOKE THIS NOTIFIER.
+	 */
 	public class DrawNotifier : Notifier<IDrawListener>
 	{
 		/// <summary>
@@ -19,9 +27,9 @@ namespace cg
 		private DrawNotifier()
 		{ }
 
-		/// <summary>
-		/// Notify the listeners.
-		/// </summary>
+		/** Loops through all the draw listeners, calling Draw().
+		 * IMPLEMENTED LISTENERS MUST NOT INVOKE THIS NOTIFIER.
+		 */
 		public void Notify()
 		{
 			try
@@ -41,6 +49,7 @@ namespace cg
 						}
 					}
 				}
+				// Unlock is not reached when Draw throws; the exception is logged and rethrown.
 				Unlock();
 			}
 			catch (Exception e)
