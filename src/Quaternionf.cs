@@ -338,7 +338,7 @@ namespace cg
 
 		public static Quaternionf normalize(Quaternionf q)
 		{
-			return q * (1.0f / norm(q));
+			return q * (1.0f / (float)Math.Sqrt(norm(q)));
 		}
 
 		public static Quaternionf inverse(Quaternionf q)
