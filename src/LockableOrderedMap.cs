@@ -28,6 +28,13 @@ namespace cg
 			: base(dictionary)
 		{
 			elements = new List<KeyValuePair<string, T>>(dictionary.Count);
+			// Another ordered map is copied in its insertion order, not in its Keys order.
+			LockableOrderedMap<T> ordered = dictionary as LockableOrderedMap<T>;
+			if (ordered != null)
+			{
+				elements.AddRange(ordered.elements);
+				return;
+			}
 			foreach (string key in dictionary.Keys)
 			{
 				KeyValuePair<string, T> element = new KeyValuePair<string, T>(key, dictionary[key]);
@@ -43,7 +50,8 @@ namespace cg
 
 		public LockableOrderedMap<T> Clone()
 		{
-			return new LockableOrderedMap<T>(this, elements);
+			// The clone gets its own copy of the order, so adding to one leaves the other as it is.
+			return new LockableOrderedMap<T>(this, new List<KeyValuePair<string, T>>(elements));
 		}
 
 		public new void Add(string key, T value)
