@@ -143,8 +143,9 @@ namespace cg
 
         // pass the event to the rest
         MouseEventNotifier notifier = MouseEventNotifier.Instance();
-        // Movement is always reported as passive motion, whether or not a button is held.
-        notifier.NotifyPassiveMotion(e.X, e.Y);
+        // Movement with a button held is motion; with no button held it is passive motion.
+        if (e.Button == MouseButtons.None) notifier.NotifyPassiveMotion(e.X, e.Y);
+        else notifier.NotifyMotion(e.X, e.Y);
     }
     private void openGlControl_MouseHover(object sender, EventArgs e)
     {
@@ -155,6 +156,9 @@ namespace cg
     protected override void OnResize(EventArgs e)
     {
         base.OnResize(e);
+
+        // The application records the new size first, for the overlay projection.
+        Application.GetApp().OnReshape(this.Width, this.Height);
 
         // pass the event to the rest
         ReshapeEventNotifier notifier = ReshapeEventNotifier.Instance();

@@ -59,7 +59,7 @@ namespace cg
     }
     /// <summary>
     /// Modelled on glutMotionFunc, for movement with a button held. The control in this library
-    /// sends only passive motion.
+    /// sends it when the mouse moves with a button held, and passive motion otherwise.
     /// </summary>
     public void NotifyMotion( int x, int y)
     {
