@@ -105,7 +105,9 @@ namespace cg.Tests
           Raise(surface, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 5, 6, 0));
           Raise(surface, "OnMouseMove", new MouseEventArgs(MouseButtons.None, 0, 7, 8, 0));
           Raise(surface, "OnMouseMove", new MouseEventArgs(MouseButtons.Left, 0, 9, 10, 0));
-          Assert.Equal(new[] { "KeyDown A", "KeyUp A", "KeyDown B", "Mouse Left 5,6", "Passive 7,8", "Motion 9,10" }, recorder.Log.ToArray());
+          // A timer tick may add frames and updates in between; only the input is compared.
+          Assert.Equal(new[] { "KeyDown A", "KeyUp A", "KeyDown B", "Mouse Left 5,6", "Passive 7,8", "Motion 9,10" },
+            recorder.Log.FindAll(l => !l.StartsWith("Draw") && !l.StartsWith("Update")).ToArray());
 
           form.ClientSize = new System.Drawing.Size(300, 200);
           Pump(100);
