@@ -270,9 +270,9 @@ namespace cg
 
 		public void Init()
 		{
-			// Init runs in map order; an entity that adds or removes entities here changes the map
-			// during enumeration.
-			foreach (KeyValuePair<string, Entity> ent in this.entities)
+			// Init runs in map order over a copy, so an entity may add or remove entities here
+			// without breaking the loop; the ones it adds are not initialised by this call.
+			foreach (KeyValuePair<string, Entity> ent in new LockableOrderedMap<Entity> (this.entities))
 			{
 				ent.Value.Init ();
 			}

@@ -13,6 +13,13 @@ namespace cg.Tests
     public void Draw() { }
   }
 
+  /// <summary>An entity whose Init adds another entity to the registry.</summary>
+  class Spawner : Entity
+  {
+    public Spawner(string id) : base(id) { }
+    public override void Init() { Registry.Instance().add(new DrawOnly(Id + "+")); }
+  }
+
   public class RegistryTests : LibraryTest
   {
     static bool[] ConnectedTo(string id)
@@ -29,22 +36,25 @@ namespace cg.Tests
       Registry registry = Registry.Instance();
       Recorder all = new Recorder("all");
       DrawOnly draw = new DrawOnly("draw");
+      registry.add(new Spawner("s"));
       registry.add(all);
       registry.add(draw);
 
-      Assert.Equal(2, registry.Size());
-      Assert.Equal(new[] { "all", "draw" }, registry.GetKeys());
+      Assert.Equal(3, registry.Size());
+      Assert.Equal(new[] { "s", "all", "draw" }, registry.GetKeys());
       Assert.True(registry.Exists("draw"));
       Assert.Same(draw, registry.Get("draw"));
       Assert.All(ConnectedTo("all"), Assert.True);
       Assert.Equal(new[] { false, true, false, false, false, false, false }, ConnectedTo("draw"));
 
+      // The entity added by an Init does not stop the entities after it from being initialised.
       registry.Init();
       Assert.Equal(new[] { "Init" }, all.Log);
+      Assert.True(DrawNotifier.Instance().Exists("s+"));
 
       registry.Remove("all");
       registry.Destroy("draw");
-      Assert.Equal(0, registry.Size());
+      Assert.Equal(2, registry.Size());
       Assert.All(ConnectedTo("all"), Assert.False);
       Assert.All(ConnectedTo("draw"), Assert.False);
     }
