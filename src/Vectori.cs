@@ -569,9 +569,14 @@ namespace cg
                  *****************************************************************************/
                 public static Vectori<D> operator * (Vectori<D> j, double k)
                 {
-                        // The factor is truncated toward zero before multiplying: v * 0.9 gives
-                        // the zero vector and v * 2.7 is the same as v * 2.
-                        return j * (int)k;
+                        Vectori<D> r = new Vectori<D> ();
+
+                        // Each product is taken in double and then truncated toward zero: (1;3) * 0.5
+                        // gives (0;1).
+                        for (int i = 0; i < N; i++)
+                                r.data[i] = (int)(j.data[i] * k);
+
+                        return r;
                 }
 
                 /******************************************************************************
@@ -584,7 +589,7 @@ namespace cg
                  *****************************************************************************/
                 public static Vectori<D> operator * (double k, Vectori<D> j)
                 {
-                        return j * (int)k;
+                        return j * k;
                 }
 
                 /******************************************************************************
@@ -637,9 +642,14 @@ namespace cg
                  *****************************************************************************/
                 public static Vectori<D> operator / (Vectori<D> j, double k)
                 {
-                        // The divisor is truncated first: any k between -1 and 1 becomes 0 and
-                        // throws DivideByZeroException; v / 2.9 is the same as v / 2.
-                        return j / (int)k;
+                        Vectori<D> r = new Vectori<D> ();
+
+                        // Each quotient is taken in double and then truncated toward zero: (1;3) / 0.5
+                        // gives (2;6).
+                        for (int i = 0; i < N; i++)
+                                r.data[i] = (int)(j.data[i] / k);
+
+                        return r;
                 }
 
                 #endregion

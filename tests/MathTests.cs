@@ -88,7 +88,8 @@ namespace cg.Tests
     {
       Vectori<_3D> a = new Vectori<_3D>(1, 2, 3), b = new Vectori<_3D>(4, 5, 6);
       Assert.True(a + b == new Vectori<_3D>(5, 7, 9) && b - a == 3 && a * b == new Vectori<_3D>(4, 10, 18));
-      Assert.True(a * 2.7 == new Vectori<_3D>(2, 4, 6) && b / 2 == new Vectori<_3D>(2, 2, 3) && -a != a);
+      Assert.True(a * 2.7 == new Vectori<_3D>(2, 5, 8) && b / 2 == new Vectori<_3D>(2, 2, 3) && -a != a);
+      Assert.True(0.5 * b == new Vectori<_3D>(2, 2, 3) && b / 0.5 == new Vectori<_3D>(8, 10, 12));
       Assert.True(a.Equals(new Vectori<_3D>(a)) && Vectori<_3D>.isEqual(a, b, 3) && !Vectori<_3D>.isEqual(a, b, 2));
       Assert.Equal("(1;2;3)", a.ToString());
       Vectori<_3D> parsed;
