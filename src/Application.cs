@@ -295,7 +295,10 @@ namespace cg
 
 		/// \brief Called when application is shutting down
 		virtual public void Shutdown() {
-			// The registry is cleaned first, then every notifier is emptied, so nothing keeps
+			// The timer stops first, so no tick reaches the application while it is torn down.
+			if(_timer!=null)
+				_timer.Stop();
+			// The registry is cleaned next, then every notifier is emptied, so nothing keeps
 			// references to removed entities.
 			Registry.Instance().Cleanup();	// Cleanup registry and remove ALL entities	
 			Properties.Instance().Cleanup();
