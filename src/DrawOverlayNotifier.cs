@@ -7,7 +7,7 @@ namespace cg
 	public class DrawOverlayNotifier : Notifier<IDrawOverlayListener>{
 		static DrawOverlayNotifier _instance=null;
 
-		public new static DrawOverlayNotifier Instance() {
+		public static DrawOverlayNotifier Instance() {
 			if (_instance == null)	
 				_instance = new DrawOverlayNotifier();
 			return _instance;

@@ -10,7 +10,7 @@ namespace cg
 	public class ReshapeEventNotifier : Notifier<IReshapeEventListener> {
 		static ReshapeEventNotifier _instance=null;
         
-		public new static ReshapeEventNotifier Instance() {
+		public static ReshapeEventNotifier Instance() {
 			if (_instance == null)	
 				_instance = new ReshapeEventNotifier();
 			return _instance;
