@@ -145,7 +145,7 @@ namespace cg
         // enabled state is not checked here.
         if (entity is IDrawListener)
         {
-          listener = (IDrawListener)((Entity)entity);
+          listener = (IDrawListener)entity;
           listener.Draw();
         }
       }
@@ -163,7 +163,7 @@ namespace cg
       {
         if (entity is IDebugListener)
         {
-          listener = (IDebugListener)((Entity)entity);
+          listener = (IDebugListener)entity;
           listener.Debug();
         }
       }
@@ -181,7 +181,7 @@ namespace cg
       {
         if (entity is IDrawOverlayListener)
         {
-          listener = (IDrawOverlayListener)((Entity)entity);
+          listener = (IDrawOverlayListener)entity;
           listener.DrawOverlay();
         }
       }
@@ -199,7 +199,7 @@ namespace cg
       {
         if (entity is IKeyboardEventListener)
         {
-          listener = (IKeyboardEventListener)((Entity)entity);
+          listener = (IKeyboardEventListener)entity;
           listener.OnKeyDown(eKey);
         }
       }
@@ -217,7 +217,7 @@ namespace cg
       {
         if (entity is IKeyboardEventListener)
         {
-          listener = (IKeyboardEventListener)((Entity)entity);
+          listener = (IKeyboardEventListener)entity;
           listener.OnKeyUp(eKey);
         }
       }
@@ -239,7 +239,7 @@ namespace cg
       {
         if (entity is IMouseEventListener)
         {
-          listener = (IMouseEventListener)((Entity)entity);
+          listener = (IMouseEventListener)entity;
           listener.OnMouse(button, button_state, x, y);
         }
       }
@@ -257,7 +257,7 @@ namespace cg
       {
         if (entity is IMouseEventListener)
         {
-          listener = (IMouseEventListener)((Entity)entity);
+          listener = (IMouseEventListener)entity;
           listener.OnMouseMotion(x, y);
         }
       }
@@ -275,7 +275,7 @@ namespace cg
       {
         if (entity is IMouseEventListener)
         {
-          listener = (IMouseEventListener)((Entity)entity);
+          listener = (IMouseEventListener)entity;
           listener.OnMousePassiveMotion(x, y);
         }
       }
@@ -294,7 +294,7 @@ namespace cg
       {
         if (entity is IReshapeEventListener)
         {
-          listener = (IReshapeEventListener)((Entity)entity);
+          listener = (IReshapeEventListener)entity;
           listener.OnReshape(width, height);
         }
       }
@@ -316,7 +316,7 @@ namespace cg
       {
         if (entity is IUpdateListener)
         {
-          listener = (IUpdateListener)((Entity)entity);
+          listener = (IUpdateListener)entity;
           listener.Update(millis);
         }
       }

@@ -36,8 +36,8 @@ namespace cg
 			// The angle is halved because a quaternion encodes half of the rotation angle.
 			angle/=2.0;
 			v=Vectord<Dimension3D>.normalize(axis);
-			v*=(double)System.Math.Sin(angle);
-			w=(double)System.Math.Cos(angle);
+			v*=System.Math.Sin(angle);
+			w=System.Math.Cos(angle);
 		}
         public void setRotationDeg( double angle, Vectord<Dimension3D> axis ) 
         {
@@ -48,7 +48,7 @@ namespace cg
 			// Clamps w into [-1, 1] so that rounding drift cannot make Acos return NaN. The
 			// clamped value is written back to the field.
 			if(w<-1.0) w=-1.0; if(w>1.0) w=1.0;
-			angle=(double)(2.0 * System.Math.Acos( w ));
+			angle=2.0 * System.Math.Acos( w );
 			// Below threshold the axis is ill-defined, so a fixed x axis is returned instead of a
 			// zero vector.
 			if( angle < threshold )
@@ -58,7 +58,7 @@ namespace cg
 			}
 			else
 			{
-				axis=v/(double)Math.Sin(angle);
+				axis=v/Math.Sin(angle);
 			}
 			if( angle > System.Math.PI )
 				axis = -axis;
@@ -71,7 +71,7 @@ namespace cg
 		public void getRotationDeg( out double angle, out Vectord<Dimension3D> axis, double threshold )
 		{
 			this.getRotationRad( out angle, out axis, threshold );
-			angle *= (double) Constants.RADIANS_TO_DEGREES;
+			angle *= Constants.RADIANS_TO_DEGREES;
 		}
 		public void getRotationDeg( out double angle, out Vectord<Dimension3D> axis )
 		  { double threshold = 0.001;
@@ -93,9 +93,9 @@ namespace cg
 			double yy=v[1]*v[1]; double yz=v[1]*v[2]; double yw=v[1]*w;
 			double zz=v[2]*v[2]; double zw=v[2]*w;
 
-			matrix[ 0]=(double)(1.0-2.0*( yy+zz )); matrix[ 1]=(double)(2.0*( xy+zw )); matrix[ 2]=(double)(2.0*( xz-yw )); matrix[ 3]=0.0;
-			matrix[ 4]=(double)(2.0*( xy-zw )); matrix[ 5]=(double)(1.0-2.0*( xx+zz )); matrix[ 6]=(double)(2.0*( yz+xw )); matrix[ 7]=0.0;
-			matrix[ 8]=(double)(2.0*( xz+yw )); matrix[ 9]=(double)(2.0*( yz-xw )); matrix[10]=(double)(1.0-2.0*( xx+yy )); matrix[11]=0.0;
+			matrix[ 0]=1.0-2.0*( yy+zz ); matrix[ 1]=2.0*( xy+zw ); matrix[ 2]=2.0*( xz-yw ); matrix[ 3]=0.0;
+			matrix[ 4]=2.0*( xy-zw ); matrix[ 5]=1.0-2.0*( xx+zz ); matrix[ 6]=2.0*( yz+xw ); matrix[ 7]=0.0;
+			matrix[ 8]=2.0*( xz+yw ); matrix[ 9]=2.0*( yz-xw ); matrix[10]=1.0-2.0*( xx+yy ); matrix[11]=0.0;
 			matrix[12]=0.0;                     matrix[13]=0.0;                     matrix[14]=0.0;                     matrix[15]=1.0;
 		}
 
@@ -124,8 +124,8 @@ namespace cg
 			// The dot product of two unit vectors is the cosine of the angle between them. It is
 			// halved here for the quaternion.
 			double angle=System.Math.Acos(Vectord<Dimension3D>.dot(f, t))/2.0;
-			w=(double)System.Math.Cos(angle);
-			v*=(double)System.Math.Sin(angle);
+			w=System.Math.Cos(angle);
+			v*=System.Math.Sin(angle);
 		}
 
 		// static
@@ -264,7 +264,7 @@ namespace cg
 		public static Quaterniond slerp( Quaterniond q0, Quaterniond q1, double t  )
 		{
 			double omega= System.Math.Acos( q0.v[0]*q1.v[0] + q0.v[1]*q1.v[1] + q0.v[2]*q1.v[2] + q0.w*q1.w );
-			return (q0*(double)System.Math.Sin((1.0-t)*omega)+q1*(double)System.Math.Sin(t*omega)) * (1.0/(double)System.Math.Sin(omega));
+			return (q0*System.Math.Sin((1.0-t)*omega)+q1*System.Math.Sin(t*omega)) * (1.0/System.Math.Sin(omega));
 		}
 	}
 }

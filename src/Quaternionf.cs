@@ -160,19 +160,19 @@ namespace cg
 			float zz = v[2] * v[2];
 			float zw = v[2] * w;
 
-			matrix[0] = (float)(1 - 2 * (yy + zz));
+			matrix[0] = 1 - 2 * (yy + zz);
 			matrix[1] = 2 * (xy + zw);
 			matrix[2] = 2 * (xz - yw);
 			matrix[3] = 0;
 
 			matrix[4] = 2 * (xy - zw);
-			matrix[5] = (float)(1 - 2 * (xx + zz));
+			matrix[5] = 1 - 2 * (xx + zz);
 			matrix[6] = 2 * (yz + xw);
 			matrix[7] = 0;
 
 			matrix[8] = 2 * (xz + yw);
 			matrix[9] = 2 * (yz - xw);
-			matrix[10] = (float)(1 - 2 * (xx + yy));
+			matrix[10] = 1 - 2 * (xx + yy);
 			matrix[11] = 0;
 
 			matrix[12] = 0;

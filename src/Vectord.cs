@@ -388,7 +388,7 @@ namespace cg
 			{
 				squareLength += v.data[i] * v.data[i];
 			}
-			return (double)Math.Sqrt(squareLength);
+			return Math.Sqrt(squareLength);
 		}
 
 		/// <summary>
@@ -400,7 +400,7 @@ namespace cg
 			double length = Vectord<D>.length(v);
 			if (length != 0)
 			{
-				norm = v / (double)length;
+				norm = v / length;
 			}
 			return norm;
 		}
@@ -469,8 +469,8 @@ namespace cg
 
 			double c = Math.Cos(theta_rad);
 			double s = Math.Sin(theta_rad);
-			double x = (double)(v0.data[0] * c - v0.data[1] * s);
-			double y = (double)(v0.data[1] * c + v0.data[0] * s);
+			double x = v0.data[0] * c - v0.data[1] * s;
+			double y = v0.data[1] * c + v0.data[0] * s;
 
 			return new Vectord<D>(x, y);
 		}
@@ -545,8 +545,8 @@ namespace cg
 			double c = Math.Cos(theta_rad);
 			double s = Math.Sin(theta_rad);
 			double x = v0.data[0];
-			double y = (double)(v0.data[1] * c - v0.data[2] * s);
-			double z = (double)(v0.data[2] * c + v0.data[1] * s);
+			double y = v0.data[1] * c - v0.data[2] * s;
+			double z = v0.data[2] * c + v0.data[1] * s;
 
 			return new Vectord<D>(x, y, z);
 		}
@@ -566,9 +566,9 @@ namespace cg
 
 			double c = Math.Cos(theta_rad);
 			double s = Math.Sin(theta_rad);
-			double x = (double)(v0.data[0] * c + v0.data[2] * s);
+			double x = v0.data[0] * c + v0.data[2] * s;
 			double y = v0.data[1];
-			double z = (double)(v0.data[2] * c - v0.data[0] * s);
+			double z = v0.data[2] * c - v0.data[0] * s;
 
 			return new Vectord<D>(x, y, z);
 		}
@@ -585,8 +585,8 @@ namespace cg
 
 			double c = Math.Cos(theta_rad);
 			double s = Math.Sin(theta_rad);
-			double x = (double)(v0.data[0] * c - v0.data[1] * s);
-			double y = (double)(v0.data[1] * c + v0.data[0] * s);
+			double x = v0.data[0] * c - v0.data[1] * s;
+			double y = v0.data[1] * c + v0.data[0] * s;
 			double z = v0.data[2];
 
 			return new Vectord<D>(x, y, z);
@@ -623,15 +623,15 @@ namespace cg
 			double yz = ay * az;
 
 			//results of matrix multiply 
-			double x = (double)((xx + c * (1 - xx)) * v0.data[0]
+			double x = (xx + c * (1 - xx)) * v0.data[0]
 					  + (xy * (1 - c) - az * s) * v0.data[1]
-					  + (xz * (1 - c) + ay * s) * v0.data[2]);
-			double y = (double)((xy * (1 - c) + az * s) * v0.data[0]
+					  + (xz * (1 - c) + ay * s) * v0.data[2];
+			double y = (xy * (1 - c) + az * s) * v0.data[0]
 					  + (yy + c * (1 - yy)) * v0.data[1]
-					  + (yz * (1 - c) - ax * s) * v0.data[2]);
-			double z = (double)((xz * (1 - c) - ay * s) * v0.data[0]
+					  + (yz * (1 - c) - ax * s) * v0.data[2];
+			double z = (xz * (1 - c) - ay * s) * v0.data[0]
 					  + (yz * (1 - c) + ax * s) * v0.data[1]
-					  + (zz + c * (1 - zz)) * v0.data[2]);
+					  + (zz + c * (1 - zz)) * v0.data[2];
 
 			return new Vectord<D>(x, y, z);
 		}

@@ -911,8 +911,8 @@ namespace cg
                                 "Invalid call to method 'rotateRad2D', vector is not 2D!"
                         );
 
-                        double cosA = (double)Math.Cos (theta_rad);
-                        double sinA = (double)Math.Sin (theta_rad);
+                        double cosA = Math.Cos (theta_rad);
+                        double sinA = Math.Sin (theta_rad);
 
                         // Both results use the original x and y. Writing x back before computing y
                         // would corrupt y.
@@ -1061,8 +1061,8 @@ namespace cg
                                 "Invalid call to method 'rotateXRad3D', vector is not 3D!"
                         );
 
-                        double cosA = (double)Math.Cos (theta_rad);
-                        double sinA = (double)Math.Sin (theta_rad);
+                        double cosA = Math.Cos (theta_rad);
+                        double sinA = Math.Sin (theta_rad);
 
                         int tmpx = v0.data[0];
                         // Rotation about x leaves x unchanged and turns y toward z for a positive
@@ -1110,8 +1110,8 @@ namespace cg
                                 "Invalid call to method 'rotateYRad3D', vector is not 3D!"
                         );
 
-                        double cosA = (double)Math.Cos (theta_rad);
-                        double sinA = (double)Math.Sin (theta_rad);
+                        double cosA = Math.Cos (theta_rad);
+                        double sinA = Math.Sin (theta_rad);
 
                         // The sign pattern differs from the x and z rotations, because rotating
                         // about y turns z toward x: a positive angle takes (0,0,1) to (1,0,0).
@@ -1159,8 +1159,8 @@ namespace cg
                                 "Invalid call to method 'rotateZRad3D', vector is not 3D!"
                         );
 
-                        double cosA = (double)Math.Cos (theta_rad);
-                        double sinA = (double)Math.Sin (theta_rad);
+                        double cosA = Math.Cos (theta_rad);
+                        double sinA = Math.Sin (theta_rad);
 
                         // The same formula as rotateRad2D, applied to x and y, with z kept.
                         int tmpx = (int)(v0.data[0] * cosA - v0.data[1] * sinA);
@@ -1208,8 +1208,8 @@ namespace cg
                                 "Invalid call to method 'rotateRad3D', vector is not 3D!"
                         );
 
-                        double cosA = (double)Math.Cos (theta_rad);
-                        double sinA = (double)Math.Sin (theta_rad);
+                        double cosA = Math.Cos (theta_rad);
+                        double sinA = Math.Sin (theta_rad);
 
                         // The axis is used without normalizing and must already have length 1.
                         // Since it is integer, only the unit axis vectors such as (0,0,1) or their
