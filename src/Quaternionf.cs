@@ -88,7 +88,7 @@ namespace cg
 
 		public void setRotationDeg(float angle, Vectorf<_3D> axis)
 		{
-			setRotationRad(0.0174532925f * angle, axis);
+			setRotationRad((float)Constants.DEGREES_TO_RADIANS * angle, axis);
 		}
 
 		public void getRotationRad(out float angle, out Vectorf<_3D> axis, float threshold)
@@ -115,7 +115,7 @@ namespace cg
 				axis = v / (float)Math.Sin(angle);
 			}
 
-			if (angle > (2 * Math.PI) / 2)
+			if (angle > Math.PI)
 			{
 				axis = -axis;
 			}

@@ -478,8 +478,7 @@ namespace cg
 		public static Vectord<D> rotateDeg2D(Vectord<D> v0, double theta_deg)
 		{
 			Debug.Assert(v0.is2D(), "Invalid call to method 'rotateDeg2D', vector is not 2D!");
-			// 0.017453292519943295 is pi/180, so 90 degrees becomes pi/2 radians.
-			return Vectord<D>.rotateRad2D(v0, 0.017453292519943295 * theta_deg);
+			return Vectord<D>.rotateRad2D(v0, Constants.DEGREES_TO_RADIANS * theta_deg);
 		}
 
 		/// <summary>
@@ -500,7 +499,7 @@ namespace cg
 		public static Vectord<D> rotateAtDeg2D(Vectord<D> v0, double theta_deg, Vectord<D> center)
 		{
 			Debug.Assert(v0.is2D(), "Invalid call to method 'rotateAtDeg2D', vector is not 2D!");
-			return rotateAtRad2D(v0, theta_deg * 0.017453292519943295, center);
+			return rotateAtRad2D(v0, theta_deg * Constants.DEGREES_TO_RADIANS, center);
 		}
 
 		//3D methods
@@ -554,7 +553,7 @@ namespace cg
 		public static Vectord<D> rotateXDeg3D(Vectord<D> v0, double theta_deg)
 		{
 			Debug.Assert(v0.is3D(), "Invalid call to method 'rotateXDeg3D', vector is not 3D!");
-			return rotateXRad3D(v0, 0.017453292519943295 * theta_deg);
+			return rotateXRad3D(v0, Constants.DEGREES_TO_RADIANS * theta_deg);
 		}
 
 		/// <summary>
@@ -576,7 +575,7 @@ namespace cg
 		public static Vectord<D> rotateYDeg3D(Vectord<D> v0, double theta_deg)
 		{
 			Debug.Assert(v0.is3D(), "Invalid call to method 'rotateYDeg3D', vector is not 3D!");
-			return rotateYRad3D(v0, 0.017453292519943295 * theta_deg);
+			return rotateYRad3D(v0, Constants.DEGREES_TO_RADIANS * theta_deg);
 		}
 
 		public static Vectord<D> rotateZRad3D(Vectord<D> v0, double theta_rad)
@@ -595,7 +594,7 @@ namespace cg
 		public static Vectord<D> rotateZDeg3D(Vectord<D> v0, double theta_deg)
 		{
 			Debug.Assert(v0.is3D(), "Invalid call to method 'rotateZDeg3D', vector is not 3D!");
-			return rotateZRad3D(v0, 0.017453292519943295 * theta_deg);
+			return rotateZRad3D(v0, Constants.DEGREES_TO_RADIANS * theta_deg);
 		}
 
 		/// <summary>
@@ -639,7 +638,7 @@ namespace cg
 		public static Vectord<D> rotateDeg3D(Vectord<D> v0, Vectord<D> axis, double theta_deg)
 		{
 			Debug.Assert(v0.is3D(), "Invalid call to method 'rotateDeg3D', vector is not 3D!");
-			return rotateRad3D(v0, axis, 0.017453292519943295 * theta_deg);
+			return rotateRad3D(v0, axis, Constants.DEGREES_TO_RADIANS * theta_deg);
 		}
 
 		public static Vectord<D> rotateAtRad3D(Vectord<D> v0, Vectord<D> axis, double theta_rad, Vectord<D> center)
@@ -656,7 +655,7 @@ namespace cg
 		public static Vectord<D> rotateAtDeg3D(Vectord<D> v0, Vectord<D> axis, double theta_deg, Vectord<D> center)
 		{
 			Debug.Assert(v0.is3D(), "Invalid call to method 'rotateAtDeg3D', vector is not 3D!");
-			return rotateAtRad3D(v0, axis, 0.017453292519943295 * theta_deg, center);
+			return rotateAtRad3D(v0, axis, Constants.DEGREES_TO_RADIANS * theta_deg, center);
 		}
 	}
 }
