@@ -70,10 +70,10 @@ namespace cg
 
 
         this.openGlControl.MouseMove += new System.Windows.Forms.MouseEventHandler(this.openGlControl_MouseMove);
-        this.openGlControl.KeyUp += new System.Windows.Forms.KeyEventHandler(this.OpenGLForm_KeyUp);
+        this.openGlControl.KeyUp += new System.Windows.Forms.KeyEventHandler(this.openGlControl_KeyUp);
         this.openGlControl.MouseDown += new System.Windows.Forms.MouseEventHandler(this.openGlControl_MouseDown);
         this.openGlControl.MouseHover += new System.EventHandler(this.openGlControl_MouseHover);
-        this.openGlControl.KeyDown += new System.Windows.Forms.KeyEventHandler(this.OpenGLForm_KeyDown);
+        this.openGlControl.KeyDown += new System.Windows.Forms.KeyEventHandler(this.openGlControl_KeyDown);
 
         // 
         // CgLibControl
@@ -104,7 +104,7 @@ namespace cg
     /// Raises this control's own KeyDown first, so its subscribers see the event before library
     /// listeners.
     /// </summary>
-    private void OpenGLForm_KeyDown(object sender, KeyEventArgs e)
+    private void openGlControl_KeyDown(object sender, KeyEventArgs e)
     {
         // let the parent have the event first
         base.OnKeyDown(e);
@@ -114,7 +114,7 @@ namespace cg
         notifier.NotifyKeyDown(e);
     }
 
-    private void OpenGLForm_KeyUp(object sender, KeyEventArgs e)
+    private void openGlControl_KeyUp(object sender, KeyEventArgs e)
     {
         // let the parent have the event first
         base.OnKeyUp(e);

@@ -35,7 +35,7 @@ namespace cg
       DebugFile.WriteLine(this.ToString());
     }
 
-    #region IEntityGetter Members
+    #region IGetEntities Members
     public LockableOrderedMap<Entity> GetEntities()
     {
       return _entities;

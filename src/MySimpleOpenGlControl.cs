@@ -11,11 +11,11 @@ namespace cg
         /// </summary>
         protected override bool IsInputKey (System.Windows.Forms.Keys keyData)
         {
-            bool has = true;
+            bool isInputKey = true;
 
             switch (keyData)
             {
-                // The empty cases leave has as true.
+                // The empty cases leave isInputKey as true.
                 case System.Windows.Forms.Keys.Left:
                     break;
 
@@ -32,10 +32,10 @@ namespace cg
                     break;
 
                 default:
-                    has = base.IsInputKey (keyData);
+                    isInputKey = base.IsInputKey (keyData);
                     break;
             }
-            return has;
+            return isInputKey;
         }
     }
 }

@@ -257,17 +257,13 @@ namespace cg
 			return new Quaternionf(q0.v + q1.v, q0.w + q1.w);
 		}
 
-		/// <summary>
-		/// The local x holds the real part of the product and is passed last as qw. The locals y, z
-		/// and w hold the vector part.
-		/// </summary>
 		public static Quaternionf operator *(Quaternionf q0, Quaternionf q1)
 		{
-			float x = q0.w * q1.w - q0.v[0] * q1.v[0] - q0.v[1] * q1.v[1] - q0.v[2] * q1.v[2];
-			float y = q0.w * q1.v[0] + q0.v[0] * q1.w + q0.v[1] * q1.v[2] - q0.v[2] * q1.v[1];
-			float z = q0.w * q1.v[1] + q0.v[1] * q1.w + q0.v[2] * q1.v[0] - q0.v[0] * q1.v[2];
-			float w = q0.w * q1.v[2] + q0.v[2] * q1.w + q0.v[0] * q1.v[1] - q0.v[1] * q1.v[0];
-			return new Quaternionf(y, z, w, x);
+			float qw = q0.w * q1.w - q0.v[0] * q1.v[0] - q0.v[1] * q1.v[1] - q0.v[2] * q1.v[2];
+			float qx = q0.w * q1.v[0] + q0.v[0] * q1.w + q0.v[1] * q1.v[2] - q0.v[2] * q1.v[1];
+			float qy = q0.w * q1.v[1] + q0.v[1] * q1.w + q0.v[2] * q1.v[0] - q0.v[0] * q1.v[2];
+			float qz = q0.w * q1.v[2] + q0.v[2] * q1.w + q0.v[0] * q1.v[1] - q0.v[1] * q1.v[0];
+			return new Quaternionf(qx, qy, qz, qw);
 		}
 
 		public static Quaternionf operator *(Quaternionf q, float s)
