@@ -21,8 +21,6 @@ namespace cg
     {
       try 
       {
-        IDebugListener listener;
-
         Lock();
 
         if (state.IsEnabled())
@@ -36,8 +34,7 @@ namespace cg
             Entity entity = pair.Value as Entity;
             if (entity.state.IsEnabled())
             {
-              listener = pair.Value;
-              listener.Debug();
+              pair.Value.Debug();
             }
           }
         }

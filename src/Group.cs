@@ -138,15 +138,13 @@ namespace cg
       if (!(this is IDrawListener)) throw new CgLibException("Group does not implement IDrawListener");
 
       PreDraw();
-      IDrawListener listener;
       foreach (Entity entity in _entities.Values)
       {
         // Children without the interface are skipped silently. Unlike the notifiers, a child's
         // enabled state is not checked here.
         if (entity is IDrawListener)
         {
-          listener = (IDrawListener)entity;
-          listener.Draw();
+          ((IDrawListener)entity).Draw();
         }
       }
       PostDraw();
@@ -158,13 +156,11 @@ namespace cg
       if (!(this is IDebugListener)) throw new CgLibException("Group does not implement IDebugListener");
 
       PreDebug();
-      IDebugListener listener;
       foreach (Entity entity in _entities.Values)
       {
         if (entity is IDebugListener)
         {
-          listener = (IDebugListener)entity;
-          listener.Debug();
+          ((IDebugListener)entity).Debug();
         }
       }
       PostDebug();
@@ -176,13 +172,11 @@ namespace cg
       if (!(this is IDrawOverlayListener)) throw new CgLibException("Group does not implement IDrawOverlayListener");
 
       PreDrawOverlay();
-      IDrawOverlayListener listener;
       foreach (Entity entity in _entities.Values)
       {
         if (entity is IDrawOverlayListener)
         {
-          listener = (IDrawOverlayListener)entity;
-          listener.DrawOverlay();
+          ((IDrawOverlayListener)entity).DrawOverlay();
         }
       }
       PostDrawOverlay();
@@ -194,13 +188,11 @@ namespace cg
       if (!(this is IKeyboardEventListener)) throw new CgLibException("Group does not implement IKeyboardEventListener");
 
       PreKeyDown(eKey);
-      IKeyboardEventListener listener;
       foreach (Entity entity in _entities.Values)
       {
         if (entity is IKeyboardEventListener)
         {
-          listener = (IKeyboardEventListener)entity;
-          listener.OnKeyDown(eKey);
+          ((IKeyboardEventListener)entity).OnKeyDown(eKey);
         }
       }
       PostKeyDown(eKey);
@@ -212,13 +204,11 @@ namespace cg
       if (!(this is IKeyboardEventListener)) throw new CgLibException("Group does not implement IKeyboardEventListener");
 
       PreKeyUp(eKey);
-      IKeyboardEventListener listener;
       foreach (Entity entity in _entities.Values)
       {
         if (entity is IKeyboardEventListener)
         {
-          listener = (IKeyboardEventListener)entity;
-          listener.OnKeyUp(eKey);
+          ((IKeyboardEventListener)entity).OnKeyUp(eKey);
         }
       }
       PostKeyUp(eKey);
@@ -234,13 +224,11 @@ namespace cg
       if (!(this is IMouseEventListener)) throw new CgLibException("Group does not implement IMouseEventListener");
 
       PreOnMouse(button, button_state, x, y);
-      IMouseEventListener listener;
       foreach (Entity entity in _entities.Values)
       {
         if (entity is IMouseEventListener)
         {
-          listener = (IMouseEventListener)entity;
-          listener.OnMouse(button, button_state, x, y);
+          ((IMouseEventListener)entity).OnMouse(button, button_state, x, y);
         }
       }
       PostOnMouse(button, button_state, x, y);
@@ -252,13 +240,11 @@ namespace cg
       if (!(this is IMouseEventListener)) throw new CgLibException("Group does not implement IMouseEventListener");
 
       PreOnMouseMotion(x, y);
-      IMouseEventListener listener;
       foreach (Entity entity in _entities.Values)
       {
         if (entity is IMouseEventListener)
         {
-          listener = (IMouseEventListener)entity;
-          listener.OnMouseMotion(x, y);
+          ((IMouseEventListener)entity).OnMouseMotion(x, y);
         }
       }
       PostOnMouseMotion(x, y);
@@ -270,13 +256,11 @@ namespace cg
       if (!(this is IMouseEventListener)) throw new CgLibException("Group does not implement IMouseEventListener");
 
       PreOnMousePassiveMotion(x, y);
-      IMouseEventListener listener;
       foreach (Entity entity in _entities.Values)
       {
         if (entity is IMouseEventListener)
         {
-          listener = (IMouseEventListener)entity;
-          listener.OnMousePassiveMotion(x, y);
+          ((IMouseEventListener)entity).OnMousePassiveMotion(x, y);
         }
       }
       PostOnMousePassiveMotion(x, y);
@@ -289,13 +273,11 @@ namespace cg
       if (!(this is IReshapeEventListener)) throw new CgLibException("Group does not implement IReshapeEventListener");
 
       PreReshapeEvent(width, height);
-      IReshapeEventListener listener;
       foreach (Entity entity in _entities.Values)
       {
         if (entity is IReshapeEventListener)
         {
-          listener = (IReshapeEventListener)entity;
-          listener.OnReshape(width, height);
+          ((IReshapeEventListener)entity).OnReshape(width, height);
         }
       }
       PostReshapeEvent(width, height);
@@ -311,13 +293,11 @@ namespace cg
       if (!(this is IUpdateListener)) throw new CgLibException("Group does not implement IUpdateListener");
 
       PreUpdate(millis);
-      IUpdateListener listener;
       foreach (Entity entity in _entities.Values)
       {
         if (entity is IUpdateListener)
         {
-          listener = (IUpdateListener)entity;
-          listener.Update(millis);
+          ((IUpdateListener)entity).Update(millis);
         }
       }
       PostUpdate(millis);

@@ -40,28 +40,24 @@ namespace cg
 
 		internal void SetKeyDown(Keys key)
 		{
-			int value = (int)key;
-			keysDownBuffer[value] = true;
+			keysDownBuffer[(int)key] = true;
 		}
 
 		internal void SetKeyUp(Keys key)
 		{
-			int value = (int)key;
-			keysDownBuffer[value] = false;
+			keysDownBuffer[(int)key] = false;
 		}
 
 		public bool IsKeyDown(Keys key)
 		{
-			int value = (int)key;
 			// Every defined Keys value is present, so lookup of a defined key never misses; an
 			// undefined code throws KeyNotFoundException.
-			return keysDownBuffer[value];
+			return keysDownBuffer[(int)key];
 		}
 
 		public bool IsKeyUp(Keys key)
 		{
-			int value = (int)key;
-			return !keysDownBuffer[value];
+			return !keysDownBuffer[(int)key];
 		}
 
 		public void ClearBuffer()

@@ -30,8 +30,6 @@ namespace cg
     {
       try
       {
-        IMouseEventListener listener;
-
         Lock();
 
         if (state.IsEnabled() )
@@ -44,8 +42,7 @@ namespace cg
             Entity entity = pair.Value as Entity;
             if (entity.state.IsEnabled())
             {
-              listener = pair.Value;
-              listener.OnMouse(button, button_state, x, y);
+              pair.Value.OnMouse(button, button_state, x, y);
             }
           }
         }
@@ -65,8 +62,6 @@ namespace cg
     {
       try 
       {
-        IMouseEventListener listener;
-
         Lock();
 
         if( state.IsEnabled())
@@ -78,8 +73,7 @@ namespace cg
             Entity entity = pair.Value as Entity;
             if (entity.state.IsEnabled())
             {
-              listener = pair.Value;
-              listener.OnMouseMotion(x,y);
+              pair.Value.OnMouseMotion(x,y);
             }
           }
         }
@@ -95,8 +89,6 @@ namespace cg
     {
       try 
       {
-        IMouseEventListener listener;
-
         Lock();
 
         if (state.IsEnabled())
@@ -108,8 +100,7 @@ namespace cg
             Entity entity = pair.Value as Entity;
             if (entity.state.IsEnabled())
             {
-              listener = pair.Value;
-              listener.OnMousePassiveMotion( x, y);
+              pair.Value.OnMousePassiveMotion( x, y);
             }
           }
         }

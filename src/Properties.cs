@@ -74,7 +74,7 @@ namespace cg
 			int val;
 			if (properties.TryGetValue(name, out propVal))
 			{
-				if (int.TryParse(properties[name], out val))
+				if (int.TryParse(propVal, out val))
 					return val;
 			}
 			throw new CgLibException(String.Format("[cg::Properties] Cannot convert property '{0}' to <int> (value '{1}').", name, propVal));
@@ -88,7 +88,7 @@ namespace cg
 			{
 				// Parses with the current culture, so "1.5" can fail where the decimal separator
 				// is a comma.
-				if (float.TryParse(properties[name], out val))
+				if (float.TryParse(propVal, out val))
 					return val;
 			}
 			throw new CgLibException(String.Format("[cg::Properties] Cannot convert property '{0}' to <float> (value '{1}').", name, propVal));
@@ -100,7 +100,7 @@ namespace cg
 			double val;
 			if (properties.TryGetValue(name, out propVal))
 			{
-				if (double.TryParse(properties[name], out val))
+				if (double.TryParse(propVal, out val))
 					return val;
 			}
 

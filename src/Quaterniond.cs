@@ -149,8 +149,7 @@ namespace cg
 		/// </summary>
 		public override int GetHashCode()
 		{
-			double temp=v.GetHashCode()+w;
-			return (int)temp;
+			return (int)(v.GetHashCode()+w);
 		}
 		/// <summary>
 		/// Conjugate: the vector part is negated and the real part kept. For a unit quaternion this

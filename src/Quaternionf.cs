@@ -243,8 +243,7 @@ namespace cg
 
 		public override int GetHashCode()
 		{
-			double hashcode = v.GetHashCode() + w;
-			return (int)hashcode;
+			return (int)(v.GetHashCode() + w);
 		}
 
 		public static Quaternionf operator ~(Quaternionf q)

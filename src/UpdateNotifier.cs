@@ -19,8 +19,6 @@ namespace cg
     {
       try 
       {
-        IUpdateListener listener;
-
         Lock();
         if( state.IsEnabled() )
         {
@@ -32,8 +30,7 @@ namespace cg
             Entity entity = pair.Value as Entity;
             if ( entity.state.IsEnabled())
             {
-              listener = pair.Value;
-              listener.Update(elapsed_millis);
+              pair.Value.Update(elapsed_millis);
             }
           }
         }
